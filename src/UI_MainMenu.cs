@@ -84,10 +84,12 @@ public class UI_MainMenu : MonoBehaviour
 			if ( musicButton.IsPressed(clickTarget) )
 			{
 				soundManager.MusicSwitch();
+				musicButton.SwapTextures();
 			}
 			if ( soundButton.IsPressed(clickTarget) )
 			{
 				soundManager.SoundsSwitch();
+				soundButton.SwapTextures();
 			}
 			if ( exitButton.IsPressed(clickTarget) )
 			{

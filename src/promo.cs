@@ -45,3 +45,11 @@ public class promo : MonoBehaviour
 	{
 	}
 }
+
+[System.Serializable]
+public class Promo
+{
+	public string name;
+	public Texture image;
+	public string url;
+}
