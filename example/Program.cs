@@ -9,7 +9,6 @@ public static class Program
 	{
 		Engine.buildLevel = Build;
 		Engine.Load(0);
-		Engine.Frame();//Start hides what the menu hides
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
 		{

@@ -56,7 +56,6 @@ public class GameTests
 	{
 		Time.timeScale = 1;
 		Engine.Load(level);
-		Engine.Frame();
 		logic = (GameLogic)UnityEngine.Object.FindObjectsOfType(typeof(GameLogic))[0];
 		logic.generator.transform.position = new Vector3(0, -100, 0);
 		Engine.Wait(4.1f);
@@ -96,7 +95,6 @@ public class GameTests
 	public void SoundSettingsSwitchIconsAndLastAcrossLevels()
 	{
 		Engine.Load(0);
-		Engine.Frame();
 		Assert.Contains("music off", Run(() => Click("Music")));
 		Click("Sound");
 		Assert.Contains("Music \"music off\"", Run(Engine.Look));
@@ -105,7 +103,6 @@ public class GameTests
 		Assert.Contains("music off", said);
 		Assert.DoesNotContain("sound:", said);
 		Engine.Load(0);
-		Engine.Frame();
 		Assert.Contains("Sound \"sound off\"", Run(Engine.Look));
 		Click("Sound");
 		Assert.Contains("sound: melody", Run(() => { Engine.Load(1); Engine.Wait(4); }));
@@ -115,7 +112,6 @@ public class GameTests
 	public void ExitQuits()
 	{
 		Engine.Load(0);
-		Engine.Frame();
 		Assert.Contains("quit", Run(() => Click("Exit")));
 		Assert.True(Engine.quit);
 	}
@@ -124,7 +120,6 @@ public class GameTests
 	public void PromoShowsAfterItsDelayAndOpensItsUrl()
 	{
 		Engine.Load(0);
-		Engine.Frame();
 		Assert.DoesNotContain("TRY OTHER GAMES:", Run(Engine.Look));
 		Engine.Wait(1.1f);
 		Assert.Contains("label \"TRY OTHER GAMES:\"", Run(Engine.Look));
@@ -135,7 +130,6 @@ public class GameTests
 	public void ClassicRoundCountsDownScoresSlicesAndEndsOnTheThirdMiss()
 	{
 		Engine.Load(1);
-		Engine.Frame();
 		Assert.Equal("3", Text("Countdown"));
 		Engine.Wait(1.1f);
 		Assert.Equal("2", Text("Countdown"));

@@ -164,13 +164,7 @@ public class TextMesh : Component
 
 public class AudioSource : Behaviour
 {
-	bool muted;
-
-	public bool mute
-	{
-		get => muted;
-		set { muted = value; Engine.Say(value ? "music off" : "music on"); }
-	}
+	public bool mute { set => Engine.Say(value ? "music off" : "music on"); }
 
 	public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => Engine.Say("sound: " + clip.name);
 }
@@ -203,6 +197,7 @@ public static class Engine//the host's side: levels, frames, input and the scree
 		Application.loadedLevel = level;
 		Say("level " + level + " loaded");
 		buildLevel(level);
+		Frame();//the first frame, before anything shows
 	}
 
 	public static void Frame()

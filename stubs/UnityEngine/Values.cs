@@ -68,7 +68,6 @@ public static class PlayerPrefs
 
 public static class Debug
 {
-	public static void Log(object message) => Engine.Say("log: " + message);
 	public static void LogWarning(object message) => Engine.Say("warning: " + message);
 }
 
