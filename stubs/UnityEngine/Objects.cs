@@ -150,7 +150,7 @@ public class MeshRenderer : Behaviour
 
 public class Camera : Behaviour
 {
-	public static Camera main => (Camera)Array.Find(FindObjectsOfType(typeof(Camera)), c => true);
+	public static Camera main => FindObjectsOfType(typeof(Camera)) is [Camera first, ..] ? first : null;
 
 	public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + new Vector3((p.x - Screen.width / 2) / 100, (p.y - Screen.height / 2) / 100, p.z);
 
