@@ -71,7 +71,7 @@ public class GameLogic : MonoBehaviour
 			additionalText.Show((countDownDelay - 1).ToString());
 		}
 		generator.enabled = false; //shut off generator to countdown
-		IngameUI.SetStats(score, currentRecord, (int)currentTimer, life);//updating interface
+		IngameUI.SetStats(score, currentRecord, (int)currentTimer, life - currentLife);//updating interface
 
 		soundManager = IngameUI.soundManager;
 	}
@@ -153,7 +153,7 @@ public class GameLogic : MonoBehaviour
 										// below zero.
 										score += objectsTypes[i].cost;//goes to minus if player slices bad object
 
-										if (knifeSlicedObjectName != frozenPrefab.name && gameOverText)//show +cost effect
+										if ((!frozenPrefab || knifeSlicedObjectName != frozenPrefab.name) && gameOverText)//show +cost effect
 										{
 											gameOverText.Show(objectsTypes[i].cost.ToString());
 										}
@@ -178,11 +178,11 @@ public class GameLogic : MonoBehaviour
 								}
 							}
 
-							// After the first beat the record follows the score, so the message
+							// After the first beat the record follows the score up, so the message
 							// plays once per round.
 							if (recordBeaten)//set new record while current game
 							{
-								currentRecord = score;
+								currentRecord = Math.Max(currentRecord, score);
 							}
 							else if (score > currentRecord)
 							{
@@ -235,8 +235,8 @@ public class GameLogic : MonoBehaviour
 				{
 					case GameTypes.Classic:
 						// A fallen object costs a life unless it is the bomb or freeze item, and
-						// both prefabs must be assigned. Clearing the name counts each miss once.
-						if (destroyingTrigger.LastDestroyedObjectName != string.Empty && destroyingTrigger.LastDestroyedObjectName != bombPrefab.name && destroyingTrigger.LastDestroyedObjectName != frozenPrefab.name)
+						// the bomb prefab must be assigned. Clearing the name counts each miss once.
+						if (destroyingTrigger.LastDestroyedObjectName != string.Empty && destroyingTrigger.LastDestroyedObjectName != bombPrefab.name && (!frozenPrefab || destroyingTrigger.LastDestroyedObjectName != frozenPrefab.name))
 						{
 							currentLife -= 1;
 
@@ -285,7 +285,7 @@ public class GameLogic : MonoBehaviour
 					{
 						// Saved only when beaten, so a lower score never overwrites the stored
 						// record.
-						PlayerPrefs.SetInt(recordKey, score);
+						PlayerPrefs.SetInt(recordKey, Math.Max(currentRecord, score));
 					}
 
 					if (knife)//shutting off input script

@@ -243,6 +243,12 @@ public class GameTests
 		Engine.Wait(2.5f);
 		Assert.NotNull(Find("Restart"));
 		Assert.Equal(40, PlayerPrefs.GetInt("Slicer_ClassicModeRecord"));
+		Round(2);//a bomb after the beat leaves the best score
+		Slice(Throw("Apple", -1));
+		Slice(Throw("Bomb", 1));
+		((PoolManager)logic.generator.GetComponent(typeof(PoolManager))).Pool.Clear();
+		Engine.Wait(2.5f);
+		Assert.Equal(10, PlayerPrefs.GetInt("Slicer_TimeAttackModeRecord"));
 	}
 
 	[Fact]
@@ -258,6 +264,9 @@ public class GameTests
 		Assert.Equal("-50", Text("Message"));
 		Engine.Wait(2.5f);
 		Assert.Null(Find("Restart"));
+		logic.frozenPrefab = null;//a round with no freeze item
+		Slice(Throw("Bomb", 0));
+		Assert.Equal("-50", Text("Message"));
 	}
 
 	[Fact]
@@ -271,6 +280,10 @@ public class GameTests
 		Throw("Apple", 0);
 		Engine.Wait(2);
 		Assert.Equal("MISSED: 1", Text("Lives"));
+		logic.frozenPrefab = null;//a round with no freeze item
+		Throw("Apple", 0);
+		Engine.Wait(2);
+		Assert.Equal("MISSED: 2", Text("Lives"));
 	}
 
 	[Fact]
