@@ -23,7 +23,7 @@ public class Generator : MonoBehaviour
 		{
 			poolManager = (PoolManager)GetComponent(typeof(PoolManager));//get PoolManager if we didn't link it in inspector
 		}
-		else
+		if (!poolManager)
 		{
 			Debug.LogWarning("Please attach PoolManager component to " + gameObject.name);//warn that PoolManager should be attached
 		}
