@@ -19,9 +19,6 @@ public class UI_MainMenu : MonoBehaviour
     public SoundManager soundManager;
 	private bool modesMenuVisible;
 	private float timeOfSplash;
-	public UI_MainMenu()
-	{
-	}
 	
 	/// <summary>
 	/// Runs as a coroutine. The code after the yield runs once the first frame has finished
@@ -105,9 +102,5 @@ public class UI_MainMenu : MonoBehaviour
 		// GetInt returns 0 for a missing key, so a renamed key shows RECORD: 0.
 		classicModeRecord.text = ( (string)("RECORD: ") + PlayerPrefs.GetInt("Slicer_ClassicModeRecord").ToString() );
 		timedModeRecord.text = ( (string)("RECORD: ") + PlayerPrefs.GetInt("Slicer_TimeAttackModeRecord").ToString() );
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -7,9 +7,6 @@ public class promo : MonoBehaviour
     public float delayShowing;
     public GUISkin guiSkin;
 	private float showingTime;
-	public promo()
-	{
-	}
 	
 	public virtual void Start()
 	{
@@ -39,10 +36,6 @@ public class promo : MonoBehaviour
 				}
 			}
 		}
-	}
-	
-	public virtual void Main()
-	{
 	}
 }
 
