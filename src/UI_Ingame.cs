@@ -43,7 +43,7 @@ public class UI_Ingame : MonoBehaviour
 	{
 		if (Input.GetMouseButtonUp(0))
 		{
-			Vector3 clickTarget = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, (UI_LayerOffsetZ - Camera.main.gameObject.transform.position.z)));
+			Vector3 clickTarget = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, UI_LayerOffsetZ - Camera.main.gameObject.transform.position.z));
 			if (pauseButton.IsPressed(clickTarget))
 			{
 				DisableResume(false);

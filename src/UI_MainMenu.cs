@@ -26,7 +26,7 @@ public class UI_MainMenu : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Start()
 	{
-		timeOfSplash = (Time.time + splashTime);
+		timeOfSplash = Time.time + splashTime;
 		yield return new WaitForEndOfFrame();
 		ShowModesMenu(modesMenuVisible);
 		if ( loading.gameObject.activeSelf)
@@ -57,7 +57,7 @@ public class UI_MainMenu : MonoBehaviour
 		{
 			// The depth is the distance from the camera to the UI layer. For example, camera z -10
 			// and offset 0 gives 10 units.
-			Vector3 clickTarget = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, (UI_LayerOffsetZ - Camera.main.gameObject.transform.position.z)));
+			Vector3 clickTarget = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, UI_LayerOffsetZ - Camera.main.gameObject.transform.position.z));
 			if ( playButton.IsPressed(clickTarget) )
 			{
 				modesMenuVisible = ! modesMenuVisible;
@@ -70,12 +70,12 @@ public class UI_MainMenu : MonoBehaviour
 					loading.gameObject.SetActive(true);
 					// Classic mode is the next scene in build order and timed mode the one after,
 					// so that order must be kept.
-					Application.LoadLevel((Application.loadedLevel + 1));
+					Application.LoadLevel(Application.loadedLevel + 1);
 				}
 				if ( timedModeButton.IsPressed(clickTarget) )
 				{
 					loading.gameObject.SetActive(true);
-					Application.LoadLevel((Application.loadedLevel + 2));
+					Application.LoadLevel(Application.loadedLevel + 2);
 				}
 			}
 			if ( musicButton.IsPressed(clickTarget) )
@@ -100,7 +100,7 @@ public class UI_MainMenu : MonoBehaviour
 		classicModeButton.GetMeshRenderer().gameObject.SetActive(visible);
 		timedModeButton.GetMeshRenderer().gameObject.SetActive(visible);
 		// GetInt returns 0 for a missing key, so a renamed key shows RECORD: 0.
-		classicModeRecord.text = ( (string)("RECORD: ") + PlayerPrefs.GetInt("Slicer_ClassicModeRecord").ToString() );
-		timedModeRecord.text = ( (string)("RECORD: ") + PlayerPrefs.GetInt("Slicer_TimeAttackModeRecord").ToString() );
+		classicModeRecord.text = "RECORD: " + PlayerPrefs.GetInt("Slicer_ClassicModeRecord").ToString();
+		timedModeRecord.text = "RECORD: " + PlayerPrefs.GetInt("Slicer_TimeAttackModeRecord").ToString();
 	}
 }

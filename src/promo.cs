@@ -11,7 +11,7 @@ public class promo : MonoBehaviour
 	public virtual void Start()
 	{
 		// The delay counts from Start, not from the first OnGUI call.
-		showingTime = (Time.time + delayShowing);
+		showingTime = Time.time + delayShowing;
 	}
 	
 	public virtual void OnGUI()
@@ -24,13 +24,13 @@ public class promo : MonoBehaviour
 			}
 			if ( promos.Length > 0 )
 			{
-				GUI.Label(new Rect((Screen.width - 180), 2, 170, 24), "TRY OTHER GAMES:");
+				GUI.Label(new Rect(Screen.width - 180, 2, 170, 24), "TRY OTHER GAMES:");
 			}
 			for ( var i = 0; i < promos.Length; i++ )
 			{
 				// Buttons stack 105 pixels apart starting at y 30. For example, i = 2 sits at y
 				// 240.
-				if ( GUI.Button(new Rect((Screen.width - 175), (30 + (i * 105)), 165, 100), new GUIContent(promos[i].name, promos[i].image)) )
+				if ( GUI.Button(new Rect(Screen.width - 175, 30 + i * 105, 165, 100), new GUIContent(promos[i].name, promos[i].image)) )
 				{
 					Application.OpenURL(promos[i].url);
 				}
