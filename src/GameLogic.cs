@@ -201,9 +201,8 @@ public class GameLogic : MonoBehaviour
 							GameObject splatClone = splats.GetObjectByID(0);//get splat 
 							splatClone.transform.position = knife.GetCurrentPosition();//display it at knife coordinates
 							// Moves the splat one unit further along z than the knife point.
-							float oldSplatDepth = splatClone.transform.position.z + 1;
 							Vector3 newSplatposition = splatClone.transform.position;
-							newSplatposition.z = oldSplatDepth;
+							newSplatposition.z += 1;
 							splatClone.transform.position = newSplatposition;
 							// Only the first matching type is scored.
 							break;//getting out of cicle

@@ -58,9 +58,8 @@ public class Generator : MonoBehaviour
 				templateClone.transform.position = transform.position;//set position
 
 				// Spawns within generationXRange of the generator's x, e.g. -2 to 2.
-				float newTemplatePosition = templateClone.transform.position.x + UnityEngine.Random.Range(generationXRange.x,generationXRange.y);
 				Vector3 templateClonePosition = templateClone.transform.position;
-				templateClonePosition.x = newTemplatePosition;
+				templateClonePosition.x += UnityEngine.Random.Range(generationXRange.x,generationXRange.y);
 				templateClone.transform.position = templateClonePosition;//new X position
 				
 				templateClone.rigidbody.AddTorque(initialTorque * UnityEngine.Random.Range(generationTorqueRange.x,generationTorqueRange.y));//apply torque
